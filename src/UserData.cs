@@ -1,0 +1,10 @@
+namespace Comm.Interface
+{
+    public class UserData
+    {
+        public string strAuthKey;
+        public string strServiceEnddate;
+        public int productLevel;
+        public bool isFree;
+    }
+}
