@@ -34,24 +34,24 @@ namespace Comm.Interface
             // The request XML is sent in a form field named param, as in every call in this class.
             string strResult = string.Format("param={0}", xmlManager.Make_UserLogin(strUserID, strUserPW, nAppCode.ToString()));
 
-            string strRetureResult = "";
+            string strReturnResult = "";
 
 
 
             // Here -1 means the post itself failed. strMsg keeps what WebAgent left in it and is
             // not replaced by a service message.
-            if (WebAgent.GetPostData(strAPIUrl, strResult, ref strRetureResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strResult, ref strReturnResult, ref strMsg) == false)
             {
                 nRet = -1;
                 return nRet;
             }
 
-            nRet = xmlManager.Parser_Result(strRetureResult, ref strMsg);
+            nRet = xmlManager.Parser_Result(strReturnResult, ref strMsg);
             // The auth key is read only on status 0. On any other code, User.strAuthKey keeps its
             // previous value.
             if ( nRet == 0 )
             {
-                if (xmlManager.Parser_LoginData(strRetureResult, ref strMsg, ref User.strAuthKey) == false)
+                if (xmlManager.Parser_LoginData(strReturnResult, ref strMsg, ref User.strAuthKey) == false)
                 {
                     // A success status whose reply has no readable auth key is returned as -1, the
                     // same code as a failed post.
@@ -70,17 +70,17 @@ namespace Comm.Interface
             string strAPIUrl = Base.strCalderen_Url + "Service/User/UserLogOut.asmx/UserLogout";
 
             string strResult = string.Format("param={0}", xmlManager.Make_UserLogout(strAuthKey, strUserID, nAppCode.ToString()));
-            string strRetureResult = "";
+            string strReturnResult = "";
             // This message stays local, so callers of Logout get only the numeric code and never
             // the error text.
             string strMsg = "";
 
-            if (WebAgent.GetPostData(strAPIUrl, strResult, ref strRetureResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strResult, ref strReturnResult, ref strMsg) == false)
             {
                 return -1;
             }
 
-            return xmlManager.Parser_Result(strRetureResult, ref strMsg); ;
+            return xmlManager.Parser_Result(strReturnResult, ref strMsg); ;
         }
 
         public int GetValidation(string strAuthKey, string strUserID, int nProdectcode, int nAppCode, ref string strMsg)
@@ -88,14 +88,14 @@ namespace Comm.Interface
             string strAPIUrl = Base.strCalderen_Url + "Service/User/UserValidationInfo.asmx/GetUserValidationCheck";
 
             string strXML = string.Format("param={0}", xmlManager.MakeXML_ValidationInfo(strAuthKey, strUserID, nProdectcode.ToString(), nAppCode.ToString()));
-            string strRetureResult = "";
+            string strReturnResult = "";
 
-            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strRetureResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
             {
                 return -1;
             }
 
-            return xmlManager.Parser_Result(strRetureResult, ref strMsg);
+            return xmlManager.Parser_Result(strReturnResult, ref strMsg);
         }
 
         public int GetServiceInfo(string strAuthKey, string strUserID, int nProdectcode, int nAppCode, ref UserData User, ref string strMsg)
@@ -103,14 +103,14 @@ namespace Comm.Interface
             string strAPIUrl = Base.strCalderen_Url + "Service/User/GetEndService.asmx/GetEndservice";
 
             string strXML = string.Format("param={0}", xmlManager.MakeXML_ServiceInfo(strAuthKey, strUserID, nProdectcode.ToString(), nAppCode.ToString()));
-            string strRetureResult = "";
+            string strReturnResult = "";
 
-            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strRetureResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
             {
                 return -1;
             }
 
-            return xmlManager.Parser_ServiceInfo(strRetureResult, ref strMsg, ref User.strServiceEnddate, ref User.productLevel, ref User.isFree);
+            return xmlManager.Parser_ServiceInfo(strReturnResult, ref strMsg, ref User.strServiceEnddate, ref User.productLevel, ref User.isFree);
         }
 
         public int GetOpenAPIInfo(string strAuthKey, int nOpenAPIType, ref string strMsg, ref string strAPIKey, ref string strAPIAuthKey, ref string strCustomerID)
@@ -118,14 +118,14 @@ namespace Comm.Interface
             string strAPIUrl = Base.strCalderen_Url + "Service/Common/getCPEApiInfo.asmx/GetAPIInfo";
 
             string strXML = string.Format("param={0}", xmlManager.MakeXML_OpenAPIkeyInfo(strAuthKey, nOpenAPIType));
-            string strRetureResult = "";
+            string strReturnResult = "";
 
-            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strRetureResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
             {
                 return -1;
             }
 
-            return xmlManager.Parser_OpenAPIKeyInfo(strRetureResult, ref strMsg, ref strAPIKey, ref strAPIAuthKey, ref strCustomerID);
+            return xmlManager.Parser_OpenAPIKeyInfo(strReturnResult, ref strMsg, ref strAPIKey, ref strAPIAuthKey, ref strCustomerID);
         }
 
         public int GetOpenAPIAllInfo(string strAuthKey, ref string strMsg, ref string strAPIKey, ref string strAPIAuthKey, ref string strCustomerID, ref string strNormalApiKey, ref string strNormalApiSecret)
@@ -135,14 +135,14 @@ namespace Comm.Interface
             // Type 0 goes to the same endpoint as GetOpenAPIInfo. The reply is read by the parser
             // that also returns the normal key and secret.
             string strXML = string.Format("param={0}", xmlManager.MakeXML_OpenAPIkeyInfo(strAuthKey, 0));
-            string strRetureResult = "";
+            string strReturnResult = "";
 
-            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strRetureResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
             {
                 return -1;
             }
 
-            return xmlManager.Parser_OpenAPIKeyAllInfo(strRetureResult, ref strMsg, ref strAPIKey, ref strAPIAuthKey, ref strCustomerID, ref strNormalApiKey, ref strNormalApiSecret);
+            return xmlManager.Parser_OpenAPIKeyAllInfo(strReturnResult, ref strMsg, ref strAPIKey, ref strAPIAuthKey, ref strCustomerID, ref strNormalApiKey, ref strNormalApiSecret);
         }
 
         public int SenRankSMS(string strAuthKey, string strUserID, int nProduceCode, int nAppCode, string strPhoneNumber, ref List<Item.RankData> RankList, ref string strMsg)
@@ -150,14 +150,14 @@ namespace Comm.Interface
             string strAPIUrl = Base.strCalderen_Url + "Service/User/MessageAPIHandler.asmx/SendRankSMS";
 
             string strXML = string.Format("param={0}", xmlManager.MakeXML_RankSMS(strAuthKey, strUserID, nProduceCode.ToString(), nAppCode.ToString(), strPhoneNumber, ref RankList));
-            string strRetureResult = "";
+            string strReturnResult = "";
 
-            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strRetureResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
             {
                 return -1;
             }
 
-            return xmlManager.Parser_SendRankSMS(strRetureResult, ref strMsg);
+            return xmlManager.Parser_SendRankSMS(strReturnResult, ref strMsg);
         }
     }
 }
