@@ -83,11 +83,11 @@ namespace Comm.Interface
             return xmlManager.Parser_Result(strReturnResult, ref strMsg); ;
         }
 
-        public int GetValidation(string strAuthKey, string strUserID, int nProdectcode, int nAppCode, ref string strMsg)
+        public int GetValidation(string strAuthKey, string strUserID, int nProductCode, int nAppCode, ref string strMsg)
         {
             string strAPIUrl = Base.strCalderen_Url + "Service/User/UserValidationInfo.asmx/GetUserValidationCheck";
 
-            string strXML = string.Format("param={0}", xmlManager.MakeXML_ValidationInfo(strAuthKey, strUserID, nProdectcode.ToString(), nAppCode.ToString()));
+            string strXML = string.Format("param={0}", xmlManager.MakeXML_ValidationInfo(strAuthKey, strUserID, nProductCode.ToString(), nAppCode.ToString()));
             string strReturnResult = "";
 
             if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
@@ -98,11 +98,11 @@ namespace Comm.Interface
             return xmlManager.Parser_Result(strReturnResult, ref strMsg);
         }
 
-        public int GetServiceInfo(string strAuthKey, string strUserID, int nProdectcode, int nAppCode, ref UserData User, ref string strMsg)
+        public int GetServiceInfo(string strAuthKey, string strUserID, int nProductCode, int nAppCode, ref UserData User, ref string strMsg)
         {
             string strAPIUrl = Base.strCalderen_Url + "Service/User/GetEndService.asmx/GetEndservice";
 
-            string strXML = string.Format("param={0}", xmlManager.MakeXML_ServiceInfo(strAuthKey, strUserID, nProdectcode.ToString(), nAppCode.ToString()));
+            string strXML = string.Format("param={0}", xmlManager.MakeXML_ServiceInfo(strAuthKey, strUserID, nProductCode.ToString(), nAppCode.ToString()));
             string strReturnResult = "";
 
             if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
@@ -145,11 +145,11 @@ namespace Comm.Interface
             return xmlManager.Parser_OpenAPIKeyAllInfo(strReturnResult, ref strMsg, ref strAPIKey, ref strAPIAuthKey, ref strCustomerID, ref strNormalApiKey, ref strNormalApiSecret);
         }
 
-        public int SenRankSMS(string strAuthKey, string strUserID, int nProduceCode, int nAppCode, string strPhoneNumber, ref List<Item.RankData> RankList, ref string strMsg)
+        public int SenRankSMS(string strAuthKey, string strUserID, int nProductCode, int nAppCode, string strPhoneNumber, ref List<Item.RankData> RankList, ref string strMsg)
         {
             string strAPIUrl = Base.strCalderen_Url + "Service/User/MessageAPIHandler.asmx/SendRankSMS";
 
-            string strXML = string.Format("param={0}", xmlManager.MakeXML_RankSMS(strAuthKey, strUserID, nProduceCode.ToString(), nAppCode.ToString(), strPhoneNumber, ref RankList));
+            string strXML = string.Format("param={0}", xmlManager.MakeXML_RankSMS(strAuthKey, strUserID, nProductCode.ToString(), nAppCode.ToString(), strPhoneNumber, ref RankList));
             string strReturnResult = "";
 
             if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
