@@ -32,7 +32,7 @@ namespace Comm.Interface
             string strAPIUrl = Base.strCalderen_Url + "Service/User/LogIn.asmx/Login";
 
             // The request XML is sent in a form field named param, as in every call in this class.
-            string strResult = string.Format("param={0}", xmlManager.Make_UserLogin(strUserID, strUserPW, nAppCode.ToString()));
+            string strXML = string.Format("param={0}", xmlManager.Make_UserLogin(strUserID, strUserPW, nAppCode.ToString()));
 
             string strReturnResult = "";
 
@@ -40,7 +40,7 @@ namespace Comm.Interface
 
             // Here -1 means the post itself failed. strMsg keeps what WebAgent left in it and is
             // not replaced by a service message.
-            if (WebAgent.GetPostData(strAPIUrl, strResult, ref strReturnResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
             {
                 nRet = -1;
                 return nRet;
@@ -69,18 +69,18 @@ namespace Comm.Interface
         {
             string strAPIUrl = Base.strCalderen_Url + "Service/User/UserLogOut.asmx/UserLogout";
 
-            string strResult = string.Format("param={0}", xmlManager.Make_UserLogout(strAuthKey, strUserID, nAppCode.ToString()));
+            string strXML = string.Format("param={0}", xmlManager.Make_UserLogout(strAuthKey, strUserID, nAppCode.ToString()));
             string strReturnResult = "";
             // This message stays local, so callers of Logout get only the numeric code and never
             // the error text.
             string strMsg = "";
 
-            if (WebAgent.GetPostData(strAPIUrl, strResult, ref strReturnResult, ref strMsg) == false)
+            if (WebAgent.GetPostData(strAPIUrl, strXML, ref strReturnResult, ref strMsg) == false)
             {
                 return -1;
             }
 
-            return xmlManager.Parser_Result(strReturnResult, ref strMsg); ;
+            return xmlManager.Parser_Result(strReturnResult, ref strMsg);
         }
 
         public int GetValidation(string strAuthKey, string strUserID, int nProductCode, int nAppCode, ref string strMsg)
